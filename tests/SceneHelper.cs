@@ -15,9 +15,29 @@ public abstract class GameTest : IDisposable
 		Host.Reset();
 	}
 
-	public void Dispose()
+	public virtual void Dispose()
 	{
 		Host.Reset();
+	}
+}
+
+/// <summary>
+/// A test with the game's server stand-in on loopback, GAME_SERVER_URL pointing at it.
+/// </summary>
+public abstract class ServerTest : GameTest
+{
+	protected readonly GameServer Server = new GameServer();
+
+	protected ServerTest()
+	{
+		Environment.SetEnvironmentVariable("GAME_SERVER_URL", Server.Url);
+	}
+
+	public override void Dispose()
+	{
+		Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
+		Server.Dispose();
+		base.Dispose();
 	}
 }
 
