@@ -142,10 +142,5 @@ namespace UnityEngine
 				}
 			}
 		}
-
-		public void SendMessage(string methodName)
-		{
-			SendMessage(methodName, null);
-		}
 	}
 }

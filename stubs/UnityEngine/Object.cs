@@ -37,11 +37,6 @@ namespace UnityEngine
 			return !(a == b);
 		}
 
-		public static implicit operator bool(Object o)
-		{
-			return !IsNull(o);
-		}
-
 		public override bool Equals(object o)
 		{
 			return (o == null && IsNull(this)) || ReferenceEquals(this, o);
