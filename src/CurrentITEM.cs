@@ -68,8 +68,8 @@ public class CurrentITEM : MonoSingleton<CurrentITEM>
           
             if (Select_Item.Length > 0)
             {
-                // Handler is added on every enable and never removed, so each re-enable adds
-                // another subscription to the same click event.
+                // Removed first so that a re-enable keeps a single subscription.
+                Select_Item[i].OnClickUIItem -= Item_EventOn;
                 Select_Item[i].OnClickUIItem += Item_EventOn;
             }
         }
