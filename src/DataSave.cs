@@ -56,6 +56,12 @@ public class DataSave : MonoSingleton<DataSave>
         iGainDollEventPoint_ = PlayerPrefs.GetInt("iGainDollEventPoint_", 0);
     }
 
+    // Saved when it goes with its level, so the next level's DataSave reads the same values.
+    void OnDisable()
+    {
+        GameSave();
+    }
+
     public void GameSave()
     {
         PlayerPrefs.SetInt("iLangCode", iLangCode);
