@@ -31,6 +31,7 @@ public class TalkingDataMgr : MonoSingleton<TalkingDataMgr> {
 
 	public void SendLevel(int iLevel) {
 		if (TDaccount != null) {
+			TDaccount.SetLevel(iLevel);
 		}
 	}
 

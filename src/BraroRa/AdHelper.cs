@@ -20,8 +20,8 @@ namespace BraroRa
 		
 		/// <summary>
 		/// Expects four comma-separated integers: the first pair for category 0, the second for
-		/// category 1. Dictionary.Add throws on an existing key, so a second successful parse
-		/// throws. A non-numeric entry throws from Convert.ToInt32.
+		/// category 1. A later successful parse replaces both pairs. A non-numeric entry throws
+		/// from Convert.ToInt32.
 		/// </summary>
 		public static void Parse(string sPercentage) {
 			GalsafenDebug.Log(string.Format("Parse VidAd {0}", sPercentage));
@@ -45,7 +45,7 @@ namespace BraroRa
 					cList.Add (nValue);
 				}
 				
-				cAdPercentage_.Add ((AdCategory)i, cList);
+				cAdPercentage_[(AdCategory)i] = cList;
 			}
 		}
 		
