@@ -74,10 +74,8 @@ public class ItemBuyBoard : MonoSingleton<ItemBuyBoard>
         if (DataSave.inst.RubyNum() >= ItemPrice)
         {
             RubyInfo.inst.FastRubyChange(-ItemPrice, false);
-            // Caps only the number of flying gem effects at 10; the full price was already
-            // deducted above.
-            if (ItemPrice > 10) { ItemPrice = 10; }
-            RubyInfo.inst.RubyMove(ItemPrice, RubyInfo.inst.RubyObject.transform.position.pZ(-5), this.transform.position.pZ(RubyInfo.inst.RubyObject.transform.position.z - 5));
+            // Caps only the number of flying gem effects at 10; the price itself stays as it is.
+            RubyInfo.inst.RubyMove(System.Math.Min(ItemPrice, 10), RubyInfo.inst.RubyObject.transform.position.pZ(-5), this.transform.position.pZ(RubyInfo.inst.RubyObject.transform.position.z - 5));
 
             // Adds to the stored count directly, then both item views reload from PlayerPrefs.
             int ItemTotal = PlayerPrefs.GetInt("ITEM" + SelectItem, 0) + ItemCount;

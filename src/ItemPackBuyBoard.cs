@@ -52,9 +52,8 @@ public class ItemPackBuyBoard : MonoSingleton<ItemPackBuyBoard>
         if (DataSave.inst.RubyNum() >= RubyCount)
         {
             RubyInfo.inst.FastRubyChange(-RubyCount, false);
-            // Limits the gem animation to 10; the charge above used the full RubyCount.
-            if (RubyCount > 10) { RubyCount = 10; }
-            RubyInfo.inst.RubyMove(RubyCount, RubyInfo.inst.RubyObject.transform.position.pZ(-5), this.transform.position.pZ(RubyInfo.inst.RubyObject.transform.position.z - 5));
+            // Limits the gem animation to 10; RubyCount itself stays the full price.
+            RubyInfo.inst.RubyMove(System.Math.Min(RubyCount, 10), RubyInfo.inst.RubyObject.transform.position.pZ(-5), this.transform.position.pZ(RubyInfo.inst.RubyObject.transform.position.z - 5));
 
             // Each bundle sprite must be one of the eight known names, or that item is silently
             // not granted.
