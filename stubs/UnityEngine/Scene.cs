@@ -39,6 +39,9 @@ namespace UnityEngine
 		static AsyncOperation cNextLevelOperation_;
 		internal static bool bQuit_;
 		internal static int iFrame_;
+		// While everything is torn down, an error in a message is logged and the rest goes on, as
+		// in Unity.
+		static bool bResetting_;
 
 		internal static void AddRoot(GameObject cObject)
 		{
@@ -140,7 +143,16 @@ namespace UnityEngine
 		// A message that returns IEnumerator starts as a coroutine, as in Unity.
 		internal static void Send(MonoBehaviour cTarget, string sName, object[] aArgs)
 		{
-			IEnumerator cRoutine = Call(cTarget, sName, aArgs) as IEnumerator;
+			IEnumerator cRoutine;
+			try
+			{
+				cRoutine = Call(cTarget, sName, aArgs) as IEnumerator;
+			}
+			catch (Exception e) when (bResetting_)
+			{
+				Debug.Log(e);
+				return;
+			}
 			if (cRoutine != null)
 			{
 				StartRoutine(cTarget, cRoutine, null);
@@ -439,11 +451,16 @@ namespace UnityEngine
 
 		internal static void Reset()
 		{
-			foreach (GameObject cRoot in cRoots_.ToArray())
+			bResetting_ = true;
+			// Objects made while others go (a singleton found missing) go as well.
+			while (cRoots_.Count > 0)
 			{
-				DestroyNow(cRoot);
+				foreach (GameObject cRoot in cRoots_.ToArray())
+				{
+					DestroyNow(cRoot);
+				}
 			}
-			cRoots_.Clear();
+			bResetting_ = false;
 			cRoutines_.Clear();
 			cInvokes_.Clear();
 			cDestroys_.Clear();
