@@ -14,6 +14,12 @@ public class AdmobManager : MonoSingleton<AdmobManager>
     IGoogleMobileAdsBannerClient cBanner_ = null;
     IGoogleMobileAdsInterstitialClient cInterstitial_ = null;
 
+    // Kept across levels, as its ad views are: a banner shown in one level is closed from another.
+    void Awake()
+    {
+        DontDestroyOnLoad(gameObject);
+    }
+
     public void BannerOn()
     {
         if (cBanner_ == null)
