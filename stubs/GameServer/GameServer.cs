@@ -79,15 +79,25 @@ public class GameServer : IDisposable
 			{
 				return;
 			}
-			string sAnswer;
-			using (StreamReader cReader = new StreamReader(cContext.Request.InputStream))
+			// Closed while answering (a test ends with a log on its way): the answer is dropped.
+			try
 			{
-				sAnswer = Answer(cReader.ReadToEnd());
+				string sAnswer;
+				using (StreamReader cReader = new StreamReader(cContext.Request.InputStream))
+				{
+					sAnswer = Answer(cReader.ReadToEnd());
+				}
+				byte[] aBody = Encoding.UTF8.GetBytes(sAnswer);
+				cContext.Response.ContentType = "application/json";
+				cContext.Response.OutputStream.Write(aBody, 0, aBody.Length);
+				cContext.Response.Close();
 			}
-			byte[] aBody = Encoding.UTF8.GetBytes(sAnswer);
-			cContext.Response.ContentType = "application/json";
-			cContext.Response.OutputStream.Write(aBody, 0, aBody.Length);
-			cContext.Response.Close();
+			catch (HttpListenerException)
+			{
+			}
+			catch (ObjectDisposedException)
+			{
+			}
 		}
 	}
 
