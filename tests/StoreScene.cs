@@ -120,7 +120,9 @@ public static class StoreScene
 	/// </summary>
 	public static ShopScript Load(int rubies, string level = "Store")
 	{
+		// The managers kept from splash, started there before the level loads.
 		SplashScene.KeptManagers();
+		Host.Step();
 		Application.LoadLevel(level);
 		PlayerPrefs.SetString("sLang_", "TW");
 		S.Counters(rubies);

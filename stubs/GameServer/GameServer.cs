@@ -66,22 +66,10 @@ public class GameServer : IDisposable
 	{
 		while (cListener_.IsListening)
 		{
-			HttpListenerContext cContext;
+			// Closed while waiting or answering (a test ends with a log on its way): dropped.
 			try
 			{
-				cContext = cListener_.GetContext();
-			}
-			catch (HttpListenerException)
-			{
-				return;
-			}
-			catch (ObjectDisposedException)
-			{
-				return;
-			}
-			// Closed while answering (a test ends with a log on its way): the answer is dropped.
-			try
-			{
+				HttpListenerContext cContext = cListener_.GetContext();
 				string sAnswer;
 				using (StreamReader cReader = new StreamReader(cContext.Request.InputStream))
 				{
