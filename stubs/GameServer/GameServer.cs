@@ -79,15 +79,22 @@ public class GameServer : IDisposable
 			{
 				return;
 			}
-			string sAnswer;
-			using (StreamReader cReader = new StreamReader(cContext.Request.InputStream))
+			try
 			{
-				sAnswer = Answer(cReader.ReadToEnd());
+				string sAnswer;
+				using (StreamReader cReader = new StreamReader(cContext.Request.InputStream))
+				{
+					sAnswer = Answer(cReader.ReadToEnd());
+				}
+				byte[] aBody = Encoding.UTF8.GetBytes(sAnswer);
+				cContext.Response.ContentType = "application/json";
+				cContext.Response.OutputStream.Write(aBody, 0, aBody.Length);
+				cContext.Response.Close();
 			}
-			byte[] aBody = Encoding.UTF8.GetBytes(sAnswer);
-			cContext.Response.ContentType = "application/json";
-			cContext.Response.OutputStream.Write(aBody, 0, aBody.Length);
-			cContext.Response.Close();
+			catch (Exception e) when (e is HttpListenerException || e is ObjectDisposedException)
+			{
+				// The caller, or the test ending, closed the connection before the answer was written.
+			}
 		}
 	}
 
