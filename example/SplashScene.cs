@@ -71,7 +71,7 @@ public static class SplashScene
 	}
 
 	// Creates what is missing of a path such as "OkButton/Message/Text" under parent.
-	static GameObject Child(string path, GameObject parent)
+	public static GameObject Child(string path, GameObject parent)
 	{
 		Transform current = parent == null ? null : parent.transform;
 		foreach (string name in path.Split('/'))

@@ -62,17 +62,7 @@ public static class S
 	public static GameObject Path(GameObject root, string spec)
 	{
 		string[] parts = spec.Split(':');
-		Transform current = root.transform;
-		foreach (string name in parts[0].Split('/', StringSplitOptions.RemoveEmptyEntries))
-		{
-			Transform next = current.Find(name);
-			if (next == null)
-			{
-				next = new GameObject(name).transform;
-				next.parent = current;
-			}
-			current = next;
-		}
+		Transform current = parts[0] == "" ? root.transform : SplashScene.Child(parts[0], root).transform;
 		if (parts.Length > 1)
 		{
 			foreach (string type in parts[1].Split(','))
