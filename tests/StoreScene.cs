@@ -33,12 +33,8 @@ public static class StoreScene
 		}
 		string item = "MainObject/Content/Item_New/";
 		S.Path(shop, item + "Star");
-		S.Path(shop, item + "BuyPopup/BtnPinkmini/CaptionImage/SYSFONT");
-		S.Path(shop, item + "BuyPopup/BtnPinkmini/CaptionImage:tk2dSprite");
+		BuyPopup(shop, item + "BuyPopup/", "BtnPinkmini/CaptionImage");
 		S.Path(shop, item + "BuyPopup/Icon/ItemCOUNT:tk2dTextMesh");
-		S.Path(shop, item + "BuyPopup/Ruby/Number/NumberS:tk2dTextMesh");
-		S.Path(shop, item + "BuyPopup/Ruby/Number:tk2dTextMesh");
-		S.Path(shop, item + "BuyPopup/ConfirmMessage/Text:SysFontText");
 		S.Path(shop, item + "BuyPopup/Icon:tk2dSprite");
 		S.Button(shop, item + "BuyPopup/BtnPinkmini", shop, "BuyItemClicked");
 		S.Find(shop, item + "BuyPopup").SetActive(false);
@@ -60,11 +56,7 @@ public static class StoreScene
 		string set = "MainObject/Content/Set/";
 		S.Path(shop, set + "ScrollArea/Container");
 		S.Path(shop, set + "ScrollArea:tk2dUIScrollableArea");
-		S.Path(shop, set + "Btn/ConfirmMessage/Text:SysFontText");
-		S.Path(shop, set + "Btn/BtnPinkmini/Sprite0/SYSFONT");
-		S.Path(shop, set + "Btn/BtnPinkmini/Sprite0:tk2dSprite");
-		S.Path(shop, set + "Btn/Ruby/Number/NumberS:tk2dTextMesh");
-		S.Path(shop, set + "Btn/Ruby/Number:tk2dTextMesh");
+		BuyPopup(shop, set + "Btn/", "BtnPinkmini/Sprite0");
 		S.Path(shop, set + "Btn/Black/Gold/Icon/ItemCOUNT:tk2dTextMesh");
 		S.Button(shop, set + "Btn/BtnPinkmini", shop, "SetItemPopupBuyClicked");
 		S.Button(shop, set + "Btn/Exit", shop, "SetItemPopupExitClicked");
@@ -87,6 +79,16 @@ public static class StoreScene
 		S.Button(shop, "ReceiveRubyPopup/BtnPinkmini", shop, "ReceiveGetRuby");
 		shop.AddComponent<ShopScript>();
 		return shop;
+	}
+
+	// A buy popup's caption sprite with its text child, price with its shadow and confirmation text.
+	static void BuyPopup(GameObject shop, string popup, string caption)
+	{
+		S.Path(shop, popup + caption + "/SYSFONT");
+		S.Path(shop, popup + caption + ":tk2dSprite");
+		S.Path(shop, popup + "Ruby/Number/NumberS:tk2dTextMesh");
+		S.Path(shop, popup + "Ruby/Number:tk2dTextMesh");
+		S.Path(shop, popup + "ConfirmMessage/Text:SysFontText");
 	}
 
 	/// <summary>
