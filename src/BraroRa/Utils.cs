@@ -15,7 +15,7 @@ namespace BraroRa
 	public static class Utils
 	{
 		// The game's AES key; the server holds the same one.
-		internal static readonly byte[] aKey_ = Encoding.ASCII.GetBytes("galsafen-ddung-aes-key-32-bytes!");
+		internal static readonly byte[] aKey_ = Encoding.ASCII.GetBytes("game-server-request-aes-key-32b!");
 
 		public static string Base64UrlEncode(byte[] aData)
 		{
@@ -40,7 +40,7 @@ namespace BraroRa
 			}
 		}
 
-		// Every server the callers name ("galsafen") is the one at GAME_SERVER_URL.
+		// Every server name the callers pass is the one at GAME_SERVER_URL.
 		static string ServerUrl(string sServer)
 		{
 			string sUrl = Environment.GetEnvironmentVariable("GAME_SERVER_URL");
@@ -133,7 +133,7 @@ namespace BraroRa
 			Hashtable cLog = new Hashtable(cHash);
 			cLog["type"] = "log";
 			string sBody = string.Format("data={0}", EncryptAES(JSON.JsonEncode(cLog), true));
-			PostAsync("galsafen", sBody, true, 3000, cResult => ((HttpWebRequest)cResult.AsyncState).EndGetResponse(cResult).Close());
+			PostAsync("log", sBody, true, 3000, cResult => ((HttpWebRequest)cResult.AsyncState).EndGetResponse(cResult).Close());
 		}
 	}
 }
