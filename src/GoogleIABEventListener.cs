@@ -148,6 +148,12 @@ public class GoogleIABEventListener : MonoSingleton<GoogleIABEventListener>
 	#endregion
 
 	void Awake(){
+		// This hides MonoSingleton's Awake, so its check is made here: a copy from a scene loaded
+		// again goes before it listens.
+		if (inst != this){
+			DestroyImmediate(gameObject);
+			return;
+		}
 		gameObject.SetActive(true);
 	}
 	void Start(){

@@ -23,11 +23,13 @@ public class HelpLanguage : MonoSingleton<HelpLanguage>
         // once per click.
         RightBtnObject.OnClick += RightBtnEvent;
         LeftBtnObject.OnClick += LeftBtnEvent;
-        // PosX is not reset here, so the left button starts hidden even if an earlier page is
-        // kept.
+        // Every enable starts again at the first page.
+        PosX = 0;
         LeftBtnObject.gameObject.SetActive(false);
+        RightBtnObject.gameObject.SetActive(true);
 
         Contents = transform.FindChild("Contents").gameObject;
+        Contents.transform.localPosition = Contents.transform.localPosition.sX(0f);
         Tuto = transform.FindChild("Base/Text").GetComponent<SysFontText>();
         Tuto.Text = BraroRa.Lang.Get("HELP_INFO0");
 

@@ -74,6 +74,8 @@ public class InventoryScript : MonoBehaviour
 
 	void Open()
 	{
+		// A close still shrinking would hide the panel when it ends.
+		LeanTween.cancel(this.cMainObject_);
 		this.cMainObject_.SetActive(true);
 		// Uses real time, so the popup still animates while timeScale is 0.
 		LTDescr tween = LeanTween.scale(this.cMainObject_, Vector3.one, 0.3f);

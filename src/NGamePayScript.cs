@@ -47,6 +47,12 @@ public class NGamePayScript : MonoSingleton<NGamePayScript> {
 	protected string sNGameUserID_ = string.Empty;
 
 	private void Awake() {
+		// This hides MonoSingleton's Awake, so its check is made here: a copy from a scene loaded
+		// again goes.
+		if (inst != this) {
+			DestroyImmediate(gameObject);
+			return;
+		}
 		DontDestroyOnLoad(gameObject);
 		
 		Initialize();

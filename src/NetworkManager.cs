@@ -18,6 +18,12 @@ public class NetworkManager : MonoSingleton< NetworkManager > {
 	protected GameObject cBlackBack_ = null;
 
 	private void Awake() {
+		// This hides MonoSingleton's Awake, so its check is made here: a copy from a scene loaded
+		// again goes.
+		if (inst != this) {
+			DestroyImmediate( gameObject );
+			return;
+		}
 		DontDestroyOnLoad( gameObject );
 	}
 
@@ -73,6 +79,8 @@ public class NetworkManager : MonoSingleton< NetworkManager > {
 	}
 
 	private void CloseNetworkFailPopup(Callback cCallback) {// 닫기 
+		// A tap during the close animation replaces the earlier close and its callback.
+		LeanTween.cancel( cNetworkFailPopup_ );
 		LTDescr cTween = LeanTween.scale( cNetworkFailPopup_, Vector3.zero, 0.3f );
 		cTween.setEase( LeanTweenType.easeInBack );
 		cTween.setUseEstimatedTime( true );

@@ -284,6 +284,9 @@ public class ShopScript : MonoBehaviour
 		InitRubyStuff();
 		InitItemProducts();
 		InitSetItemStuff();
+		// The first category is chosen at setup, so a product tapped before any category is one of
+		// its products.
+		ItemTypeChange( 0 );
 
 		cMainObjects_.transform.position = cMainObjects_.transform.position.pX( -40f );
 		cMainObjects_.transform.localScale = Vector3.zero;
@@ -473,8 +476,8 @@ public class ShopScript : MonoBehaviour
 					continue;
 				}
 					
-				// This adds another click handler each time it runs. Open calls this method again,
-				// so repeated opens stack handlers on the same button.
+				// Removed first, since Open calls this method again: each button keeps one handler.
+				tItemProduct.GetComponent< tk2dUIItem >().OnClickUIItem -= ItemProductClicked;
 				tItemProduct.GetComponent< tk2dUIItem >().OnClickUIItem += ItemProductClicked;
 				tItemProduct.Find( "Icon/ItemCOUNT" ).GetComponent< tk2dTextMesh >().text = cProductList[ j ].iCount_.ToString();
 				tItemProduct.Find( "Ruby/Number" ).GetComponent< tk2dTextMesh >().text = cProductList[ j ].iPrice_.ToString();
@@ -1272,7 +1275,7 @@ public class ShopScript : MonoBehaviour
 
 	void ItemTypeClicked( tk2dUIItem cObject )
 	{
-		// On the first click iCurItemCategory_ is -1, no child matches, and nothing is cleared.
+		// Clears the category chosen before; Start chooses the first one.
 		Transform tPrev = cCategoryContainer_.transform.Find( iCurItemCategory_.ToString() );
 		if( tPrev != null )
 		{
@@ -1347,8 +1350,7 @@ public class ShopScript : MonoBehaviour
 			}
 		}
 
-		// Product buttons are named "1" to "6", so subtracting 1 gives a 0-based list index. A
-		// category must have been chosen first, because iCurItemCategory_ starts at -1.
+		// Product buttons are named "1" to "6", so subtracting 1 gives a 0-based list index.
 		int iProductIdx = Convert.ToInt32( cObject.name ) - 1;
 
 		cCurItemProductInfo_ = cItemProductMap_[ ( MinorType )iCurItemCategory_ ][ iProductIdx ];

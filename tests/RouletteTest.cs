@@ -222,6 +222,16 @@ public class RouletteTest : ServerTest
 		S.Click(popup, "OkButton");
 		Host.Run(0.4f);
 		Assert.Equal("retryFalse,ok", calls);
+		// Taps during the close animation: only the last one's callback runs, once.
+		network.OpenNetworkFailPopup(() => calls += ",retry", () => calls += ",ok");
+		Host.Run(0.4f);
+		S.Click(popup, "RetryButton");
+		S.Click(popup, "RetryButton");
+		Host.Run(0.1f);
+		S.Click(popup, "OkButton");
+		Host.Run(0.4f);
+		Assert.Equal("retryFalse,ok,ok", calls);
+		Assert.False(popup.activeSelf);
 		network.OpenNetworkFailPopup(null, null);
 		Host.Run(0.4f);
 		S.Click(popup, "RetryButton");

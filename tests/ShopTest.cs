@@ -51,9 +51,15 @@ public class ShopTest : GameTest
 		}
 
 		S.Click(shop, "MainObject/Tab/Item");
+		// Before any category is chosen, the products are the first category's.
+		S.Click(shop, Item + "SubInfos/3ITEM/2");
+		Assert.True(S.Get<tk2dUIToggleButton>(shop, Item + "Category/0").IsOn);
+		Assert.Equal("10", Text(shop, Item + "BuyPopup/Ruby/Number"));
+		shop.GetComponent<ShopScript>().BackButtonClicked();
 		S.Click(shop, Item + "Category/3");
 		S.Click(shop, Item + "SubInfos/3ITEM/2");
 		Assert.True(Active(shop, Item + "BuyPopup"));
+		Assert.False(S.Get<tk2dUIToggleButton>(shop, Item + "Category/0").IsOn);
 		shop.GetComponent<ShopScript>().BackButtonClicked();
 		Assert.False(Active(shop, Item + "BuyPopup"));
 		Assert.True(Active(shop, "Back"));

@@ -53,4 +53,24 @@ public class SplashTest : GameTest
 		GameObject.Find("SelectLanguage").transform.Find("MainObject/Hongkong").GetComponent<tk2dUIItem>().Click();
 		Assert.Equal("HK", PlayerPrefs.GetString("sLang_", ""));
 	}
+
+	[Fact]
+	public void ReloadedSplashKeepsTheFirstManagersOnly()
+	{
+		SplashScene.KeptManagers();
+		Host.Step();
+		string[] managers = { "NetworkManager", "NGamePayScript", "GoogleIABEventListener" };
+		foreach (string name in managers)
+		{
+			GameObject.Find(name).name = "Kept" + name;
+		}
+		Application.LoadLevel("splash");
+		SplashScene.KeptManagers();
+		Host.Step();
+		foreach (string name in managers)
+		{
+			Assert.Null(GameObject.Find(name));
+			Assert.NotNull(GameObject.Find("Kept" + name));
+		}
+	}
 }
