@@ -35,7 +35,7 @@ public class Model : MonoBehaviour {
 		LeanTween.rotateZ(Head, -4f,0.3f).setLoopPingPong();
 		mouth.renderer.enabled = true;
 		mouth.Play();
-		Instantiate(Resources.Load("paper"), Extensions.sZ(MissionObject.transform.position, 50f), Quaternion.identity);
+		Instantiate(Resources.Load("paper"), MissionObject.transform.position.sZ(50f), Quaternion.identity);
 		yield return new WaitForSeconds(0.2f);
 		MissionBoard.SetActive(false);
 		MonoSingleton<ModelWalking>.inst.ReflashRoulette();

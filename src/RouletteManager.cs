@@ -241,7 +241,7 @@ public class RouletteManager : MonoSingleton<RouletteManager> {
 			MonoSingleton<RubyInfo>.inst.RubyChange(3,false);
 			MonoSingleton<RubyInfo>.inst.RubyMove(3, RoulletteObject.transform.position + new Vector3(0, 5, -5), MonoSingleton<RubyInfo>.inst.RubyObject.transform.position);
 			LeanTween.scale(BonusPanel[0],new Vector3(1.5f,1.5f,1f), 0.4f).setRepeat(2).setLoopPingPong();
-			Instantiate(Resources.Load("paper"), Extensions.sYZ(RoulletteObject.transform.position, 10f, -10f), Quaternion.identity);
+			Instantiate(Resources.Load("paper"), RoulletteObject.transform.position.sYZ(10f, -10f), Quaternion.identity);
 		}else if(fAngle < 2){
 			if(!MonoSingleton<DataSave>.inst.b_SBGX){
 				audio.PlayOneShot(rouletteStop);
@@ -249,13 +249,13 @@ public class RouletteManager : MonoSingleton<RouletteManager> {
 			MonoSingleton<MoneyInfo>.inst.MoneyChange(1000);
 			StartCoroutine(MonoSingleton<MoneyInfo>.inst.CoinMoving(10, RoulletteObject.transform.position + new Vector3(0, 5, -5), MonoSingleton<MoneyInfo>.inst.CoinObject.transform.position));
 			LeanTween.scale(BonusPanel[1],new Vector3(1.5f,1.5f,1f), 0.4f).setRepeat(2).setLoopPingPong();
-			Instantiate(Resources.Load("paper"), Extensions.sYZ(RoulletteObject.transform.position, 10f, -10f), Quaternion.identity);
+			Instantiate(Resources.Load("paper"), RoulletteObject.transform.position.sYZ(10f, -10f), Quaternion.identity);
 		}else if(fAngle < 3){
 			if(!MonoSingleton<DataSave>.inst.b_SBGX){
 				audio.PlayOneShot(rouletteBomb);
 			}
 			LeanTween.scale(BonusPanel[2],new Vector3(1.5f,1.5f,1f), 0.4f).setRepeat(2).setLoopPingPong();
-			Instantiate(Resources.Load("poocloud"), Extensions.sZ(RoulletteObject.transform.position, -10f), Quaternion.identity);
+			Instantiate(Resources.Load("poocloud"), RoulletteObject.transform.position.sZ(-10f), Quaternion.identity);
 		}else if(fAngle < 4){
 			if(!MonoSingleton<DataSave>.inst.b_SBGX){
 				audio.PlayOneShot(rouletteStop);
@@ -263,7 +263,7 @@ public class RouletteManager : MonoSingleton<RouletteManager> {
 			MonoSingleton<MoneyInfo>.inst.MoneyChange(5000);
 			StartCoroutine(MonoSingleton<MoneyInfo>.inst.CoinMoving(30, RoulletteObject.transform.position + new Vector3(0, 5, -5), MonoSingleton<MoneyInfo>.inst.CoinObject.transform.position + Vector3.back*2));
 			LeanTween.scale(BonusPanel[3],new Vector3(1.5f,1.5f,1f), 0.4f).setRepeat(2).setLoopPingPong();
-			Instantiate(Resources.Load("paper"), Extensions.sYZ(RoulletteObject.transform.position, 10f, -10f), Quaternion.identity);
+			Instantiate(Resources.Load("paper"), RoulletteObject.transform.position.sYZ(10f, -10f), Quaternion.identity);
 		}else if(fAngle < 5){
 			if(!MonoSingleton<DataSave>.inst.b_SBGX){
 				audio.PlayOneShot(rouletteStop);
@@ -271,7 +271,7 @@ public class RouletteManager : MonoSingleton<RouletteManager> {
 			MonoSingleton<RubyInfo>.inst.RubyChange(5,false);
 			MonoSingleton<RubyInfo>.inst.RubyMove(5, RoulletteObject.transform.position + new Vector3(0, 5, -5), MonoSingleton<RubyInfo>.inst.RubyObject.transform.position + Vector3.back*2);
 			LeanTween.scale(BonusPanel[4],new Vector3(1.5f,1.5f,1f), 0.4f).setRepeat(2).setLoopPingPong();
-			Instantiate(Resources.Load("paper"), Extensions.sYZ(RoulletteObject.transform.position, 10f, -10f), Quaternion.identity);
+			Instantiate(Resources.Load("paper"), RoulletteObject.transform.position.sYZ(10f, -10f), Quaternion.identity);
 		}else if(fAngle < 6){
 			if(!MonoSingleton<DataSave>.inst.b_SBGX){
 				audio.PlayOneShot(rouletteStop);
@@ -279,7 +279,7 @@ public class RouletteManager : MonoSingleton<RouletteManager> {
 			MonoSingleton<MoneyInfo>.inst.MoneyChange(3000);
 			StartCoroutine(MonoSingleton<MoneyInfo>.inst.CoinMoving(20, RoulletteObject.transform.position + new Vector3(0, 5, -5), MonoSingleton<MoneyInfo>.inst.CoinObject.transform.position + Vector3.back*2));
 			LeanTween.scale(BonusPanel[5],new Vector3(1.5f,1.5f,1f), 0.4f).setRepeat(2).setLoopPingPong();
-			Instantiate(Resources.Load("paper"), Extensions.sYZ(RoulletteObject.transform.position, 10f, -10f), Quaternion.identity);
+			Instantiate(Resources.Load("paper"), RoulletteObject.transform.position.sYZ(10f, -10f), Quaternion.identity);
 		}else if(fAngle < 7){
 			if(!MonoSingleton<DataSave>.inst.b_SBGX){
 				audio.PlayOneShot(rouletteStop);
@@ -287,13 +287,13 @@ public class RouletteManager : MonoSingleton<RouletteManager> {
 			MonoSingleton<RubyInfo>.inst.RubyChange(1,false);
 			MonoSingleton<RubyInfo>.inst.RubyMove(1, RoulletteObject.transform.position + new Vector3(0, 5, -5), MonoSingleton<RubyInfo>.inst.RubyObject.transform.position + Vector3.back*2);
 			LeanTween.scale(BonusPanel[6],new Vector3(1.5f,1.5f,1f), 0.4f).setRepeat(2).setLoopPingPong();
-			Instantiate(Resources.Load("paper"), Extensions.sYZ(RoulletteObject.transform.position, 10f, -10f), Quaternion.identity);
+			Instantiate(Resources.Load("paper"), RoulletteObject.transform.position.sYZ(10f, -10f), Quaternion.identity);
 		}else{
 			if(!MonoSingleton<DataSave>.inst.b_SBGX){
 				audio.PlayOneShot(rouletteBomb);
 			}
 			LeanTween.scale(BonusPanel[7],new Vector3(1.5f,1.5f,1f), 0.4f).setRepeat(2).setLoopPingPong();
-			Instantiate(Resources.Load("poocloud"), Extensions.sZ(RoulletteObject.transform.position, -10f), Quaternion.identity);
+			Instantiate(Resources.Load("poocloud"), RoulletteObject.transform.position.sZ(-10f), Quaternion.identity);
 		}
 	}
 }

@@ -137,7 +137,7 @@ public class TitleLanguage : MonoBehaviour
                     StorySysfont[i].FontSize = 60;
                     StorySysfont[i].Text = BraroRa.Lang.Get(string.Format("TITLESTORY{0}", i));
                     // Moves each SYSFONT parent to local y 0.
-                    StorySysfont[i].transform.parent.localPosition = Extensions.sY(StorySysfont[i].transform.parent.localPosition, 0f);
+                    StorySysfont[i].transform.parent.localPosition = StorySysfont[i].transform.parent.localPosition.sY(0f);
                 }
               
                 Story[0].renderer.enabled = false;
