@@ -77,47 +77,47 @@ public class ItemPackBuyBoard : MonoSingleton<ItemPackBuyBoard>
     /// Maps sprite name to PlayerPrefs slot, e.g. "bbb0004" adds to "ITEM1", matching
     /// ItemBuyBoard's switch.
     /// </summary>
-    void Item_Save(string SpriteId, int Count)
+    void Item_Save(string SpriteName, int Count)
     {
-        if (SpriteId == "bbb0001")
+        if (SpriteName == "bbb0001")
         {
-            int FirstItem = PlayerPrefs.GetInt("ITEM0", 0) + Count;
-            PlayerPrefs.SetInt("ITEM0", FirstItem);
+            int ItemTotal = PlayerPrefs.GetInt("ITEM0", 0) + Count;
+            PlayerPrefs.SetInt("ITEM0", ItemTotal);
         }
-        if (SpriteId == "bbb0002")
+        if (SpriteName == "bbb0002")
         {
-            int SecondItem = PlayerPrefs.GetInt("ITEM3", 0) + Count;
-            PlayerPrefs.SetInt("ITEM3", SecondItem);
+            int ItemTotal = PlayerPrefs.GetInt("ITEM3", 0) + Count;
+            PlayerPrefs.SetInt("ITEM3", ItemTotal);
         }
-        if (SpriteId == "bbb0003")
+        if (SpriteName == "bbb0003")
         {
-            int ThirdItem = PlayerPrefs.GetInt("ITEM4", 0) + Count;
-            PlayerPrefs.SetInt("ITEM4", ThirdItem);
+            int ItemTotal = PlayerPrefs.GetInt("ITEM4", 0) + Count;
+            PlayerPrefs.SetInt("ITEM4", ItemTotal);
         }
-        if (SpriteId == "bbb0004")
+        if (SpriteName == "bbb0004")
         {
-            int FourthItem = PlayerPrefs.GetInt("ITEM1", 0) + Count;
-            PlayerPrefs.SetInt("ITEM1", FourthItem);
+            int ItemTotal = PlayerPrefs.GetInt("ITEM1", 0) + Count;
+            PlayerPrefs.SetInt("ITEM1", ItemTotal);
         }
-        if (SpriteId == "bbb0005")
+        if (SpriteName == "bbb0005")
         {
-            int FifthItem = PlayerPrefs.GetInt("ITEM2", 0) + Count;
-            PlayerPrefs.SetInt("ITEM2", FifthItem);
+            int ItemTotal = PlayerPrefs.GetInt("ITEM2", 0) + Count;
+            PlayerPrefs.SetInt("ITEM2", ItemTotal);
         }
-        if (SpriteId == "bbb0006")
+        if (SpriteName == "bbb0006")
         {
-            int SixthItem = PlayerPrefs.GetInt("ITEM5", 0) + Count;
-            PlayerPrefs.SetInt("ITEM5", SixthItem);
+            int ItemTotal = PlayerPrefs.GetInt("ITEM5", 0) + Count;
+            PlayerPrefs.SetInt("ITEM5", ItemTotal);
         }
-        if (SpriteId == "bbb0007")
+        if (SpriteName == "bbb0007")
         {
-            int SeventhItem = PlayerPrefs.GetInt("ITEM6", 0) + Count;
-            PlayerPrefs.SetInt("ITEM6", SeventhItem);
+            int ItemTotal = PlayerPrefs.GetInt("ITEM6", 0) + Count;
+            PlayerPrefs.SetInt("ITEM6", ItemTotal);
         }
-        if (SpriteId == "bbb0008")
+        if (SpriteName == "bbb0008")
         {
-            int EighthItem = PlayerPrefs.GetInt("ITEM7", 0) + Count;
-            PlayerPrefs.SetInt("ITEM7", EighthItem);
+            int ItemTotal = PlayerPrefs.GetInt("ITEM7", 0) + Count;
+            PlayerPrefs.SetInt("ITEM7", ItemTotal);
         }
     }
 }

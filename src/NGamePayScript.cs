@@ -188,9 +188,9 @@ public class NGamePayScript : MonoSingleton<NGamePayScript> {
 
 		// This is the number of gems to animate. 100 gems gives 100/30+1 = 4, and from 1500 gems
 		// on the count is capped at 50.
-		int iQuestTicketCount = cCurrentPayment_.iValue_/30 + 1;			
+		int iRubyMoveCount = cCurrentPayment_.iValue_/30 + 1;			
 		MonoSingleton<RubyInfo>.inst.FastRubyChange(cCurrentPayment_.iValue_, true, cCurrentPayment_.sOrderID_, string.Empty);
-		MonoSingleton< RubyInfo >.inst.RubyMove( iQuestTicketCount > 50 ? 50 : iQuestTicketCount, cRewardPopup_.transform.position, MonoSingleton< RubyInfo >.inst.RubyObject.transform.position.pZ( -30 ) );
+		MonoSingleton< RubyInfo >.inst.RubyMove( iRubyMoveCount > 50 ? 50 : iRubyMoveCount, cRewardPopup_.transform.position, MonoSingleton< RubyInfo >.inst.RubyObject.transform.position.pZ( -30 ) );
 		
 		// The order is recorded before the pop-up closes, so it cannot be granted twice.
 		Consume(cCurrentPayment_.sOrderID_);								// 결제완료

@@ -216,13 +216,13 @@ public class RouletteManager : MonoSingleton<RouletteManager> {
 		GoogleIAB.purchaseProduct("zensaro.ddung.7");
 	}
 	public void GetRoulettePurchased(string sProductID, string sOrderID){
-		Hashtable iHash = new Hashtable();
-		iHash.Add("LogType", "BuyRoulette");
-		iHash.Add("UDID", SystemInfo.deviceUniqueIdentifier);
-		iHash.Add("OrderID", sOrderID);
-		iHash.Add("ProductID", sProductID);
-		iHash.Add("Level", MonoSingleton<DataSave>.inst.ClearLevel);
-		BraroRa.Utils.SendLog(iHash);
+		Hashtable cHash = new Hashtable();
+		cHash.Add("LogType", "BuyRoulette");
+		cHash.Add("UDID", SystemInfo.deviceUniqueIdentifier);
+		cHash.Add("OrderID", sOrderID);
+		cHash.Add("ProductID", sProductID);
+		cHash.Add("Level", MonoSingleton<DataSave>.inst.ClearLevel);
+		BraroRa.Utils.SendLog(cHash);
 
 		GetRoullet();
 	}

@@ -320,15 +320,15 @@ public class ShopScript : MonoBehaviour
 
 		for( int i = 0; i < cRubyProductInfoList_.Count; ++i )
 		{
-			RubyProductInfo info__ = cRubyProductInfoList_[ i ];
+			RubyProductInfo info = cRubyProductInfoList_[ i ];
 
-			Transform product = cRubyContent_.transform.Find( info__.iBillingIdx_.ToString() );
+			Transform product = cRubyContent_.transform.Find( info.iBillingIdx_.ToString() );
 			if( product == null )
 			{
 				continue;
 			}
 
-			switch( info__.iBillingIdx_ )
+			switch( info.iBillingIdx_ )
 			{
 				case 0:
 				{

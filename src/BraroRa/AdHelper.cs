@@ -64,11 +64,11 @@ namespace BraroRa
 			// 15 and lands in the second band. If the first network is picked but not ready, the
 			// roll goes negative and the second one is tried. Pairs that sum below 100 leave rolls
 			// that pick nothing.
-			int nTmp = Random.Range(0, 100);
+			int nRoll = Random.Range(0, 100);
 			
 			for (int i = 0;i < 2;i++)
 			{
-				if (nTmp < cList[i]) {
+				if (nRoll < cList[i]) {
 					// The list position is cast to AdType, so the pair order must follow the
 					// enum's values.
 					switch((AdType)i) {
@@ -93,7 +93,7 @@ namespace BraroRa
 					}
 				}
 				
-				nTmp -= cList[i];
+				nRoll -= cList[i];
 			}
 			
 			Debug.Log ("Can't find valid ad type");
