@@ -18,9 +18,8 @@ public class LeftUI : MonoBehaviour
             transform.Find("ROOKIE").gameObject.SetActive(false);
         }
         
-        // StarEvent shows only with an event state and either a Korean system language or language
-        // code 2.
-        if ((MonoSingleton<DataSave>.inst.iStarEventState_ == 0) || (Application.systemLanguage != SystemLanguage.Korean && MonoSingleton<DataSave>.inst.iLangCode != 2))
+        // StarEvent shows only with an event state and a Korean system or game language.
+        if ((MonoSingleton<DataSave>.inst.iStarEventState_ == 0) || (Application.systemLanguage != SystemLanguage.Korean && MonoSingleton<DataSave>.inst.iLangCode != (int)Localization.Language.Korean))
         {
             transform.Find("StarEvent").gameObject.SetActive(false);
         }

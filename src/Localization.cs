@@ -1,7 +1,7 @@
 namespace Localization
 {
     /// <summary>
-    /// Language codes as DataSave.iLangCode holds them; LeftUI treats 2 as Korean.
+    /// Language codes as DataSave.iLangCode holds them.
     /// </summary>
     public enum Language
     {

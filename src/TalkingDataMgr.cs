@@ -61,25 +61,25 @@ public class TalkingDataMgr : MonoSingleton<TalkingDataMgr> {
 
 		switch (iIndex) {
 		case 0:
-			TDGAVirtualCurrency.OnChargeRequest("rubyorder1", "ruby20", 2, "CNY", (double)21f, "rubypurchase");
+			TDGAVirtualCurrency.OnChargeRequest("rubyorder1", "ruby20", 2, "CNY", 21, "rubypurchase");
 			break;
 		case 1:
-			TDGAVirtualCurrency.OnChargeRequest("rubyorder2", "ruby60", 6, "CNY", (double)65f, "rubypurchase");
+			TDGAVirtualCurrency.OnChargeRequest("rubyorder2", "ruby60", 6, "CNY", 65, "rubypurchase");
 			break;
 		case 2:
-			TDGAVirtualCurrency.OnChargeRequest("rubyorder3", "ruby120", 12, "CNY", (double)135f, "rubypurchase");
+			TDGAVirtualCurrency.OnChargeRequest("rubyorder3", "ruby120", 12, "CNY", 135, "rubypurchase");
 			break;
 		case 3:
-			TDGAVirtualCurrency.OnChargeRequest("rubyorder4", "ruby200", 20, "CNY", (double)230f, "rubypurchase");
+			TDGAVirtualCurrency.OnChargeRequest("rubyorder4", "ruby200", 20, "CNY", 230, "rubypurchase");
 			break;
 		case 4:
-			TDGAVirtualCurrency.OnChargeRequest("rubyorder5", "ruby300", 30, "CNY", (double)350f, "rubypurchase");
+			TDGAVirtualCurrency.OnChargeRequest("rubyorder5", "ruby300", 30, "CNY", 350, "rubypurchase");
 			break;
 		case 5:
-			TDGAVirtualCurrency.OnChargeRequest("rubyorder6", "ruby600", 60, "CNY", (double)710f, "rubypurchase");
+			TDGAVirtualCurrency.OnChargeRequest("rubyorder6", "ruby600", 60, "CNY", 710, "rubypurchase");
 			break;
 		case 6:
-			TDGAVirtualCurrency.OnChargeRequest("rubyorder7", "ruby1200", 120, "CNY", (double)1430f, "rubypurchase");
+			TDGAVirtualCurrency.OnChargeRequest("rubyorder7", "ruby1200", 120, "CNY", 1430, "rubypurchase");
 			break;
 		default:
 			Debug.Log ("! Invalid Ruby Purchase Index " + iIndex);

@@ -40,7 +40,7 @@ namespace BraroRa
 				List<int> cList = new List<int>();
 				
 				for (int j = 0; j < 2; j++) {
-					int nValue = System.Convert.ToInt32 (cSplit[i * 2 + j].ToString());
+					int nValue = System.Convert.ToInt32 (cSplit[i * 2 + j]);
 					
 					cList.Add (nValue);
 				}
