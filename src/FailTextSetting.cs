@@ -20,8 +20,8 @@ public class FailTextSetting : MonoBehaviour
 		Text[6] = "好失望唷>”<";
 		int index = Random.Range(0, Text.Length);
 		transform.FindChild("SYSFONT/TEXT").GetComponent<SysFontText>().Text = Text[index];
-		Transform tempt = transform.FindChild("SYSFONT");
-		tempt.localPosition = tempt.localPosition.sY(0);
+		Transform tSysFont = transform.FindChild("SYSFONT");
+		tSysFont.localPosition = tSysFont.localPosition.sY(0);
 		// The tk2d text is hidden so that only the system-font text shows.
 		FailText.renderer.enabled = false;
 	}
