@@ -257,11 +257,11 @@ public class CurrentITEM : MonoSingleton<CurrentITEM>
     }
 
     /// <summary>
-    /// Slot 2 needs a scene-specific cancel call; other slots only clear the selection.
+    /// The spider slot needs a scene-specific cancel call; other slots only clear the selection.
     /// </summary>
     public void Item_EventOff(int ItemNumber)
     {
-        if (ItemNumber == 2)
+        if (ItemNumber == (int)MinorType.eSpider)
         {
             if (Application.loadedLevelName == "GameScene" || Application.loadedLevelName == "GameScene2" || Application.loadedLevelName == "RankGame") { GameManager1.inst.gm.SpiderCancel(); }
             else if (Application.loadedLevelName == "TimeGame") { TimeGameManager.inst.gm.SpiderCancel(); }
