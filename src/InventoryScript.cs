@@ -29,8 +29,8 @@ public class InventoryScript : MonoBehaviour
 			// Inven/Icons must have a numeric name.
 			int iIndex = System.Convert.ToInt32(trIcons.name);
 			int iCount = MonoSingleton<CurrentITEM>.inst.GetItem(iIndex);
-			tk2dTextMesh cCountText = trIcons.transform.Find("Count").GetComponent<tk2dTextMesh>();					
-			cCountText.text = iCount.ToString();
+			tk2dTextMesh cCountMesh = trIcons.transform.Find("Count").GetComponent<tk2dTextMesh>();					
+			cCountMesh.text = iCount.ToString();
 		}
 
 		GameObject cDescParent = cMainObject_.transform.Find("Inven/Desc").gameObject;
@@ -102,8 +102,8 @@ public class InventoryScript : MonoBehaviour
 		{
 			int iIndex = System.Convert.ToInt32(item.name);
 			int iCount = MonoSingleton<CurrentITEM>.inst.GetItem(iIndex);
-			tk2dTextMesh cCountText = item.transform.Find ("Count").GetComponent<tk2dTextMesh>();					
-			cCountText.text = iCount.ToString();
+			tk2dTextMesh cCountMesh = item.transform.Find ("Count").GetComponent<tk2dTextMesh>();					
+			cCountMesh.text = iCount.ToString();
 		}
 	}
 
